@@ -465,9 +465,10 @@ namespace Sman6_Firmware_Update
 
         /// <summary>
         /// Copies the embedded image SMANBIN/&lt;filename&gt;.bin to the root of the detected drive
-        /// one byte at a time and updates the progress bar as it goes.
+        /// one byte at a time and updates the progress bar as it goes. mydrives is the drive handed
+        /// in by CmdProcess, as removing the drive sets the field to null while this thread runs.
         /// </summary>
-        private void ModifyUI()
+        private void ModifyUI(DriveInfo mydrives)
         {
             Dictionary<string, string> settings = new Dictionary<string, string>();
             Assembly assembly = Assembly.GetExecutingAssembly();
@@ -529,7 +530,8 @@ namespace Sman6_Firmware_Update
             ChangePage(3);
             System.Threading.Thread.Sleep(10);
             Console.WriteLine("format disk: " + mydrives.Name + ":\\ ");
-            System.Threading.Thread CmdProcessThread = new System.Threading.Thread(this.CmdProcess);
+            DriveInfo drive = mydrives;
+            System.Threading.Thread CmdProcessThread = new System.Threading.Thread(() => CmdProcess(drive));
             CmdProcessThread.Start();
             return;
 
@@ -537,8 +539,10 @@ namespace Sman6_Firmware_Update
         /// <summary>
         /// Formats only when the drive recorded at detection is not C:, is still labelled SMAN, has
         /// the same letter and is under 16 MiB; otherwise an error is shown and the window closes.
+        /// mydrives is the drive handed in by the click, as removing the drive sets the field to null
+        /// while this thread runs.
         /// </summary>
-        private void CmdProcess()
+        private void CmdProcess(DriveInfo mydrives)
         {
             if (disknum!= "C:\\")
             {
@@ -568,7 +572,7 @@ namespace Sman6_Firmware_Update
                             // Waits for the format to finish before the copy starts, because
                             // writing during the format would lose the file.
                             process.WaitForExit();
-                            System.Threading.Thread CmdProcessThread = new System.Threading.Thread(this.ModifyUI);
+                            System.Threading.Thread CmdProcessThread = new System.Threading.Thread(() => ModifyUI(mydrives));
                             CmdProcessThread.Start();
                             return;
                         }
