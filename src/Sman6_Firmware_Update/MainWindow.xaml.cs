@@ -538,9 +538,9 @@ namespace Sman6_Firmware_Update
         }
         /// <summary>
         /// Formats only when the drive recorded at detection is not C:, is still labelled SMAN, has
-        /// the same letter and is under 16 MiB; otherwise an error is shown and the window closes.
-        /// mydrives is the drive handed in by the click, as removing the drive sets the field to null
-        /// while this thread runs.
+        /// the same letter and is under 16 MiB, and copies only if the format succeeded; otherwise an
+        /// error is shown and the window closes. mydrives is the drive handed in by the click, as
+        /// removing the drive sets the field to null while this thread runs.
         /// </summary>
         private void CmdProcess(DriveInfo mydrives)
         {
@@ -572,9 +572,14 @@ namespace Sman6_Firmware_Update
                             // Waits for the format to finish before the copy starts, because
                             // writing during the format would lose the file.
                             process.WaitForExit();
-                            System.Threading.Thread CmdProcessThread = new System.Threading.Thread(() => ModifyUI(mydrives));
-                            CmdProcessThread.Start();
-                            return;
+                            bool formatted = process.ExitCode == 0;
+                            process.Dispose();
+                            if (formatted)
+                            {
+                                System.Threading.Thread CmdProcessThread = new System.Threading.Thread(() => ModifyUI(mydrives));
+                                CmdProcessThread.Start();
+                                return;
+                            }
                         }
                     }
                 }
