@@ -48,7 +48,7 @@ namespace Sman6_Firmware_Update
             hwndSource = PresentationSource.FromVisual(this) as HwndSource;
             if (hwndSource != null)
             {
-                hwndSource.AddHook(new HwndSourceHook(DeveiceChanged));
+                hwndSource.AddHook(new HwndSourceHook(DeviceChanged));
             }
         }
 
@@ -59,7 +59,7 @@ namespace Sman6_Firmware_Update
                 // RemoveHook is given a new delegate for the same method; delegates that share the
                 // same target and method compare equal, so this removes the hook added in
                 // Window_Loaded.
-                hwndSource.RemoveHook(new HwndSourceHook(DeveiceChanged));
+                hwndSource.RemoveHook(new HwndSourceHook(DeviceChanged));
             }
         }
 
@@ -153,7 +153,7 @@ namespace Sman6_Firmware_Update
         /// Window message hook for WM_DEVICECHANGE. It runs on the UI thread, so the Sleep calls
         /// below block the window while they wait.
         /// </summary>
-        private IntPtr DeveiceChanged(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
+        private IntPtr DeviceChanged(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
         {
 
             if (msg == WM_DEVICECHANGE)
