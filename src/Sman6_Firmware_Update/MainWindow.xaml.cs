@@ -246,7 +246,7 @@ namespace Sman6_Firmware_Update
                         System.Threading.Thread.Sleep(500); //延遲500ms
                         Console.WriteLine("del ports: [{0}]", string.Join(", ", ports));
                         drives = DriveInfo.GetDrives();
-                        bool noCFD = false;
+                        bool smanDiskPresent = false;
                         foreach (DriveInfo drive in drives)
                         {
                             if (drive.DriveType == DriveType.Removable)
@@ -256,14 +256,14 @@ namespace Sman6_Firmware_Update
                                 {
                                     if (drive.Name == disknum)
                                     {
-                                        noCFD = true;
+                                        smanDiskPresent = true;
                                     }
                                 }
 
                             }
 
                         }
-                        if (noCFD)
+                        if (smanDiskPresent)
                         {
                             IsSMANUSB_Plug = true;
                         }
@@ -488,12 +488,12 @@ namespace Sman6_Firmware_Update
                             // The value is (bytes written - 1) / total * 100, so it stays below
                             // 100 until the final Invoke sets it to 100. For example, with 2000
                             // bytes, i = 999 gives 49.95, shown as 49.
-                            double pre = (i / streamLength) * 100.0;
+                            double percent = (i / streamLength) * 100.0;
                             // Invoke waits for the UI thread on every byte, so the copy runs only
                             // as fast as the dispatcher can handle these calls.
                             Dispatcher.Invoke(() =>
                             {
-                                UpdateProgress.Value = (int)pre;
+                                UpdateProgress.Value = (int)percent;
 
                             });
 
@@ -576,8 +576,8 @@ namespace Sman6_Firmware_Update
                             process.Dispose();
                             if (formatted)
                             {
-                                System.Threading.Thread CmdProcessThread = new System.Threading.Thread(() => ModifyUI(mydrives));
-                                CmdProcessThread.Start();
+                                System.Threading.Thread ModifyUIThread = new System.Threading.Thread(() => ModifyUI(mydrives));
+                                ModifyUIThread.Start();
                                 return;
                             }
                         }
