@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.IO.Ports;
 using System.Reflection;
@@ -387,7 +386,6 @@ namespace Sman6_Firmware_Update
             _serialPort.Parity = Parity.None;
             _serialPort.DataBits = 8;
             _serialPort.StopBits = StopBits.One;
-            _serialPort.Handshake = _serialPort.Handshake;
             // Removing the handler before adding it keeps the handler from being attached twice to
             // this port object.
             _serialPort.DataReceived -= new SerialDataReceivedEventHandler(OnDataReceived);
@@ -470,7 +468,6 @@ namespace Sman6_Firmware_Update
         /// </summary>
         private void ModifyUI(DriveInfo mydrives)
         {
-            Dictionary<string, string> settings = new Dictionary<string, string>();
             Assembly assembly = Assembly.GetExecutingAssembly();
             string resourceName = "Sman6_Firmware_Update.SMANBIN." + filename + ".bin";
             try
